@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 // Each test starts with fresh saved data and the defaults the game ships with, then plays through the start.
-public abstract class GameTest {
+public abstract class GameTest : IDisposable {
 	protected GameTest () {
 		Application.persistentDataPath = Directory.CreateTempSubdirectory ().FullName;
 		Base.isMusic = Base.isAudio = true;
@@ -21,6 +21,10 @@ public abstract class GameTest {
 		Advertisement.result = ShowResult.Skipped;
 		Engine.touches.Clear ();
 		Scenes.Register ();
+	}
+
+	public void Dispose () {
+		Directory.Delete (Application.persistentDataPath, true);
 	}
 
 	protected static string Do (string command) {
