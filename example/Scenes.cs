@@ -163,7 +163,7 @@ public static class Scenes {
 
 	// A car of the player's, with the camera marks CameraFollow looks for.
 	static GameObject Player (string name, int type, int hp, float speed, GameObject effStart, GameObject eff) {
-		GameObject go = Body (name, new Vector3 (0.8f, 0.4f, 0.8f), "Player", 20);
+		GameObject go = Body (name, new Vector3 (0.8f, 0.4f, 0.8f), "Player", 100);
 		Player_Control control = go.AddComponent<Player_Control> ();
 		control.Player_Type = type;
 		control.HP = hp;
@@ -182,7 +182,7 @@ public static class Scenes {
 	}
 
 	static GameObject Enemy (int type, GameObject eff, GameObject shot) {
-		GameObject go = Body ("car" + type, new Vector3 (0.8f, 0.4f, 0.8f), "car", 20);
+		GameObject go = Body ("car" + type, new Vector3 (0.8f, 0.4f, 0.8f), "car", 100);
 		Car_Control control = go.AddComponent<Car_Control> ();
 		control.Car_Type = type;
 		control.speed = 2;

@@ -282,7 +282,7 @@ public class Player_Control : MonoBehaviour {
 			}
 		} else if (z > -5f) {
 			now_dir = 3;
-		} else if (Base.endY - z < 5f) {
+		} else if (z - Base.endY < 5f) {
 			now_dir = 1;
 		} else {
 			now_dir = Random.Range (1, 5);

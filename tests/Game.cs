@@ -20,6 +20,7 @@ public abstract class GameTest : IDisposable {
 		Everyplay.metadata.Clear ();
 		Advertisement.result = ShowResult.Skipped;
 		Engine.touches.Clear ();
+		UnityEngine.Random.source = new System.Random (7);
 		Scenes.Register ();
 	}
 
@@ -50,6 +51,21 @@ public abstract class GameTest : IDisposable {
 		Open ("logo");
 		Do ("click img_Start");
 		Until (() => Base.Game_Run);
+	}
+
+	// Down the centre column to row 31, then left along it to the first coin, at 31:2.
+	protected static void DriveToFirstCoin () {
+		Until (() => Base.Player.transform.position.z < -44.6f);
+		Do ("swipe -200 0");
+		Until (() => Base.Score > 0);
+	}
+
+	protected static GameControl Game () {
+		return GameObject.Find ("GameControl").GetComponent<GameControl> ();
+	}
+
+	protected static Player_Control Player () {
+		return Base.Player.GetComponent<Player_Control> ();
 	}
 
 	protected static GameObject[] Tagged (string tag) {

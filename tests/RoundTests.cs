@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,9 +9,14 @@ public class RoundTests : GameTest {
 		Round ();
 		GameObject[] tiles = Tagged ("fpoint");
 		Assert.Equal (33 * 33, tiles.Length);
-		FPoint corner = GameObject.Find ("0:0").GetComponent<FPoint> ();
-		Assert.Equal (23, corner.mapData);
-		Assert.True (corner.isRight && corner.isDown && !corner.isUp && !corner.isLeft);
+		var exits = new System.Collections.Generic.Dictionary<int, string> {
+			{ 1, "URDL" }, { 99, "URDL" }, { 6, "URD" }, { 7, "URL" }, { 8, "UDL" }, { 9, "RDL" }, { 12, "UR" }, { 14, "UL" }, { 23, "RD" }, { 34, "DL" }
+		};
+		foreach (GameObject tile in tiles) {
+			FPoint f = tile.GetComponent<FPoint> ();
+			Assert.Equal (exits [f.mapData], (f.isUp ? "U" : "") + (f.isRight ? "R" : "") + (f.isDown ? "D" : "") + (f.isLeft ? "L" : ""));
+		}
+		Assert.Equal (23, GameObject.Find ("0:0").GetComponent<FPoint> ().mapData);
 		Assert.Equal (48, GameObject.Find ("32:32").transform.position.x, 3);
 		Assert.Equal (-48, GameObject.Find ("32:32").transform.position.z, 3);
 		Assert.Same (GameObject.Find ("16:16"), Base.Birth_Point);
@@ -27,5 +33,56 @@ public class RoundTests : GameTest {
 		int time = Base.Play_Time;
 		Do ("wait 2");
 		Assert.True (Base.Play_Time >= time + 2);
+	}
+
+	[Fact]
+	public void CameraFollowsFromAboveAndTurnsToTheFrontViewInACrash () {
+		MapData0.SecToNewCar = 1000;
+		Round ();
+		Do ("wait 2");
+		Transform camera = Camera.main.transform;
+		Vector3 above = GameObject.Find ("TopPos").transform.position + new Vector3 (0, 26, -11);
+		Assert.InRange (Vector3.Distance (camera.position, above), 0, 1.5f);
+		Assert.Equal (63, camera.eulerAngles.x, 1);
+		Until (() => Player ().isBoom);
+		Do ("wait 2");
+		Assert.InRange (Vector3.Distance (camera.position, GameObject.Find ("FrontPos").transform.position), 0, 0.5f);
+	}
+
+	[Fact]
+	public void WithTouchTypeTheCameraTakesTheNormalViewBehindTheCar () {
+		MapData0.Touch_Type = true;
+		MapData0.SecToNewCar = 1000;
+		Round ();
+		Do ("wait 3");
+		Transform camera = Camera.main.transform, view = GameObject.Find ("CamPos").transform;
+		Assert.InRange (Vector3.Distance (camera.position, view.position), 0, 1.5f);
+		Assert.InRange (Vector3.Distance (camera.forward, view.forward), 0, 0.1f);
+	}
+
+	[Fact]
+	public void PlaneFliesEveryFiveSecondsOfPlayWithSound () {
+		Round ();
+		airObj plane = GameObject.Find ("plane").GetComponent<airObj> ();
+		Until (() => plane.transform.position.x > plane.start.x);
+		Assert.Equal (5, Base.Play_Time);
+		Assert.True (plane.GetComponent<AudioSource> ().isPlaying);
+		Do ("wait 9.9");
+		Assert.Equal (plane.end.x, plane.transform.position.x, 0);
+		Until (() => plane.transform.position.x == plane.start.x, 0.2f);
+		int landed = Base.Play_Time;
+		Until (() => plane.transform.position.x > plane.start.x);
+		Assert.Equal (landed + 5, Base.Play_Time);
+	}
+
+	[Fact]
+	public void EffectsRemoveThemselvesAfterTheirDelay () {
+		Round ();
+		GameObject[] before = Tagged ("eff");
+		Until (() => Tagged ("eff").Except (before).Any ());
+		GameObject effect = Tagged ("eff").Except (before).First ();
+		float born = Engine.time, delay = effect.GetComponent<AutoDestroy> ().delTime;
+		Until (() => effect == null);
+		Assert.Equal (delay, Engine.time - born, 1);
 	}
 }
