@@ -95,9 +95,10 @@ public class Player_Control : MonoBehaviour {
 		} else if (!isStop) {
 			Base.Player_Dir = now_dir;
 			// Vehicle type 98 rises 35 units over 5 seconds and then ends the game instead of
-			// driving. The tween is started again on every physics step while this branch runs.
+			// driving. isStop keeps the tween, and so GameOver, from starting again every step.
 			if (Player_Type == 98) {
 				transform.DOLocalMoveY (35f, 5f).OnComplete (GameOver);
+				isStop = true;
 			} else {
 				// Directions: 1 faces +z, 2 faces +x, 3 faces -z, 4 faces -x. Movement is along
 				// the local forward axis.
