@@ -17,10 +17,15 @@ public static class Program {
 		Application.persistentDataPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "CarChase");
 		Directory.CreateDirectory (Application.persistentDataPath);
 		Scenes.Register ();
-		Engine.Load (args.Length > 0 ? args [0] : "logo");
-		Engine.Frame ();
+		Play (args.Length > 0 ? args [0] : "logo");
 		for (string line; (line = Console.ReadLine ()) != null;)
 			Console.Write (Do (line));
+	}
+
+	// Builds the scene and runs its first frame, so that it stands as the player first sees it.
+	public static void Play (string scene) {
+		Engine.Load (scene);
+		Engine.Frame ();
 	}
 
 	// Runs one command and returns what it prints.

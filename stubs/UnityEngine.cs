@@ -83,7 +83,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
 	}
 
@@ -207,7 +207,7 @@ namespace UnityEngine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal object wait;
-		internal float until;
+		internal double until;
 		internal bool done;
 	}
 
@@ -222,7 +222,7 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime { get; internal set; }
 		public static float fixedDeltaTime { get { return 0.02f; } }
-		public static float realtimeSinceStartup { get { return Engine.time; } }
+		public static float realtimeSinceStartup { get { return (float)Engine.time; } }
 	}
 
 	public static class Application {

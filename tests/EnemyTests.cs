@@ -32,7 +32,7 @@ public class EnemyTests : GameTest {
 		MapData0.SecToNewCar = 2;
 		Round ();
 		var headings = new System.Collections.Generic.HashSet<(Car_Control, int)> ();
-		float end = Engine.time + 40;
+		double end = Engine.time + 40;
 		while (Engine.time < end) {
 			Engine.Frame ();
 			foreach (Car_Control car in Cars ().Where (c => !c.isStop && !c.isBoom && !c.rb.isKinematic)) {

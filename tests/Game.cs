@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable {
 		Advertisement.result = ShowResult.Skipped;
 		Engine.touches.Clear ();
 		UnityEngine.Random.source = new System.Random (7);
+		Engine.time = 0;
 		Scenes.Register ();
 	}
 
@@ -33,13 +34,12 @@ public abstract class GameTest : IDisposable {
 	}
 
 	protected static void Open (string scene) {
-		Engine.Load (scene);
-		Engine.Frame ();
+		Program.Play (scene);
 	}
 
 	// Plays frames until the condition holds, failing after the given seconds of game time.
 	protected static void Until (Func<bool> done, float seconds = 30) {
-		float end = Engine.time + seconds;
+		double end = Engine.time + seconds;
 		while (!done ()) {
 			Assert.True (Engine.time < end, "timed out");
 			Engine.Frame ();

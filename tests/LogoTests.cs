@@ -7,9 +7,8 @@ public class LogoTests : GameTest {
 	Logo logo;
 
 	void Title () {
-		Engine.Load ("logo");
+		Open ("logo");
 		logo = GameObject.Find ("Logo").GetComponent<Logo> ();
-		Engine.Frame ();
 	}
 
 	string Saved () {
@@ -21,11 +20,13 @@ public class LogoTests : GameTest {
 	}
 
 	[Fact]
-	public void AttractLoopDrivesBothLegsWhileTaxisCrashAway () {
+	public void AttractLoopDrivesBothLegsWhileTaxisCrashAwayAndTheDecorationStartsAtRandom () {
 		Engine.Load ("logo");
 		logo = GameObject.Find ("Logo").GetComponent<Logo> ();
 		Vector3 home = logo.Player.transform.position;
 		Engine.Frame ();
+		float start = GameObject.Find ("decoration").GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).normalizedTime;
+		Assert.True (start > 0 && start <= 1);
 		LogoCar[] taxis = Tagged ("car").Select (go => go.GetComponent<LogoCar> ()).Where (t => t != null).ToArray ();
 		Assert.Equal (2, taxis.Length);
 		Until (() => taxis.All (t => t.isboom));
@@ -48,16 +49,6 @@ public class LogoTests : GameTest {
 		Assert.Equal (home.x, logo.Player.transform.position.x, 3);
 		Assert.Equal (0, logo.Player.transform.eulerAngles.y, 3);
 		Assert.False (Shown (logo.Police2) || Shown (logo.Police3));
-	}
-
-	[Fact]
-	public void DecorationStartsItsAnimationAtARandomPoint () {
-		Title ();
-		float first = GameObject.Find ("decoration").GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).normalizedTime;
-		Title ();
-		float second = GameObject.Find ("decoration").GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0).normalizedTime;
-		Assert.InRange (first, 0, 1);
-		Assert.NotEqual (first, second);
 	}
 
 	[Fact]

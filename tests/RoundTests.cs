@@ -81,7 +81,8 @@ public class RoundTests : GameTest {
 		GameObject[] before = Tagged ("eff");
 		Until (() => Tagged ("eff").Except (before).Any ());
 		GameObject effect = Tagged ("eff").Except (before).First ();
-		float born = Engine.time, delay = effect.GetComponent<AutoDestroy> ().delTime;
+		double born = Engine.time;
+		float delay = effect.GetComponent<AutoDestroy> ().delTime;
 		Until (() => effect == null);
 		Assert.Equal (delay, Engine.time - born, 1);
 	}
