@@ -123,7 +123,8 @@ public static class Scenes {
 		};
 		Car_Init spot = Obj ("CarStartEff").AddComponent<Car_Init> ();
 		spot.effStart = effStart;
-		spot.Cars = new GameObject[] { Enemy (0, eff, null), Enemy (1, eff, Shot ("shell", 1, effStart)), Enemy (2, eff, Shot ("bomb", 3, effStart)) };
+		// A shell's mass sets how far its lob, pushed in proportion to the distance, flies: at 3.6 it comes down on the player.
+		spot.Cars = new GameObject[] { Enemy (0, eff, null), Enemy (1, eff, Shot ("shell", 3.6f, effStart)), Enemy (2, eff, Shot ("bomb", 3, effStart)) };
 		game.CarStartEff = Engine.Prefab (spot.gameObject);
 		game.Coins = new GameObject[] { Gift ("Coins[0]", "gift", 0) };
 		game.Gifts = new GameObject[8];

@@ -324,6 +324,8 @@ public class Car_Control : MonoBehaviour {
 			isBoom = true;
 			rotateNow = Base.Play_Time;
 			isStop = true;
+			// The crash takes over a shot's stop, so only the landing lets the car drive again.
+			isFire = false;
 
 			Instantiate (eff, transform.position + new Vector3 (0, 2, 0), Quaternion.identity);
 			rb.AddForce (Boom ());
@@ -362,9 +364,9 @@ public class Car_Control : MonoBehaviour {
 		eff.y = eff.y + 0.15f;
 		GameObject imgs = Instantiate (fBoom, eff, Quaternion.identity) as GameObject;
 		Rigidbody rb = imgs.GetComponent<Rigidbody> ();
-		// The vector points from the player to the shot with y fixed at 4; negated it throws the
+		// The vector points from the player to the shot with y fixed at -4; negated it throws the
 		// shot toward the player with a fixed upward part.
-		Vector3 boomAxis = new Vector3 (imgs.transform.position.x - Base.Player.transform.position.x,  4, imgs.transform.position.z - Base.Player.transform.position.z);
+		Vector3 boomAxis = new Vector3 (imgs.transform.position.x - Base.Player.transform.position.x,  -4, imgs.transform.position.z - Base.Player.transform.position.z);
 		rb.AddForce (-boomAxis *200);
 		imgs.GetComponent<Rigidbody> ().useGravity = true;
 

@@ -23,10 +23,12 @@ public class Car_Init : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// The car is spawned when the spot is destroyed, so any destruction of the spot, including
-	/// scene unload, also spawns one. Range(1,5) excludes 5, giving heading 1..4.
+	/// The car is spawned when the spot is destroyed in play, not when the scene goes after the
+	/// round. Range(1,5) excludes 5, giving heading 1..4.
 	/// </summary>
 	void OnDestroy(){
+		if (!Base.Game_Run)
+			return;
 		int index = Random.Range(0,Cars.Length);
 		GameObject car = Instantiate(Cars[index], new Vector3(transform.position.x, Base.CarHight, transform.position.z), Quaternion.identity) as GameObject;
 		Car_Control ctl = car.GetComponent<Car_Control>();

@@ -524,11 +524,11 @@ public class Player_Control : MonoBehaviour {
 				touchEnd = (Vector2)Input.mousePosition;
 				float dx = touchEnd.x - touchStart.x;
 				if (dx > touch_StartToEnd) {
-					// Left and right swipes step the heading round 1 to 4 and wrap at the ends.
-					// This also changes now_dir at once.
-					next_dir = (now_dir < 4) ? (now_dir += 1) : 1;
+					// Left and right swipes step the heading round 1 to 4 and wrap at the ends;
+					// the turn is taken at the next tile.
+					next_dir = (now_dir < 4) ? (now_dir + 1) : 1;
 				} else if (dx < -touch_StartToEnd) {
-					next_dir = (now_dir <= 1) ? 4 : (now_dir -= 1);
+					next_dir = (now_dir <= 1) ? 4 : (now_dir - 1);
 				}
 			}
 		}

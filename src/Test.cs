@@ -54,6 +54,7 @@ public class Test : MonoBehaviour {
 	}
 
 	IEnumerator Shoot () {
+		distanceToTarget = Vector3.Distance(transform.position, target.transform.position);
 		while (move) {
 			var targetPos = target.transform.position;
 

@@ -27,14 +27,22 @@ public class DrivingTests : GameTest {
 	}
 
 	[Fact]
-	public void WithTouchTypeSidewaysSwipesStepTheHeadingRound () {
+	public void WithTouchTypeSidewaysSwipesStepTheHeadingRoundAtTheNextTile () {
 		MapData0.Touch_Type = true;
 		Round ();
 		Do ("swipe 200 0");
-		Assert.Equal (4, Player ().now_dir);
+		Assert.Equal (4, Player ().next_dir);
+		Assert.Equal (3, Player ().now_dir);
+		Assert.Equal (180, Base.Player.transform.eulerAngles.y, 3);
+		Until (() => Player ().now_dir == 4, 1);
 		Do ("swipe 200 0");
 		Assert.Equal (1, Player ().next_dir);
+		Until (() => Player ().now_dir == 1, 1);
 		Do ("swipe -200 0");
-		Assert.Equal (3, Player ().now_dir);
+		Assert.Equal (4, Player ().next_dir);
+		Until (() => Player ().now_dir == 4, 1);
+		Do ("swipe -200 0");
+		Assert.Equal (3, Player ().next_dir);
+		Assert.Equal (4, Player ().now_dir);
 	}
 }

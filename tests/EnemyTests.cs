@@ -67,8 +67,23 @@ public class EnemyTests : GameTest {
 		Until (() => Tagged ("boom").Any (b => b.name == "shell"), 1);
 		Assert.True (shooter.isStop);
 		GameObject shell = Tagged ("boom").First (b => b.name == "shell");
-		float before = Vector3.Distance (shell.transform.position, Base.Player.transform.position);
-		Engine.Frame ();
-		Assert.True (shell == null || Vector3.Distance (shell.transform.position, Base.Player.transform.position) < before);
+		// The shot is lobbed: it rises, then comes down where the player was when it fired.
+		Vector3 from = shell.transform.position, aim = Base.Player.transform.position;
+		float top = from.y, nearest = float.MaxValue;
+		Until (() => {
+			if (shell == null || shell.transform.position.y < from.y)
+				return true;
+			Vector3 p = shell.transform.position;
+			top = System.Math.Max (top, p.y);
+			nearest = Mathf.Min (nearest, Vector3.Distance (new Vector3 (p.x, 0, p.z), new Vector3 (aim.x, 0, aim.z)));
+			return false;
+		}, 2);
+		Assert.True (top > from.y + 0.5f);
+		Assert.InRange (nearest, 0, 1);
+		// Crashed before its shot's stop ends, it stays stopped until it lands.
+		Until (() => Base.Play_Time > shooter.fireTime);
+		shooter.setBoom ();
+		Until (() => !shooter.isBoom || !shooter.isStop, 5);
+		Assert.False (shooter.isBoom);
 	}
 }

@@ -12,7 +12,7 @@ public abstract class GameTest : IDisposable {
 		Application.persistentDataPath = Directory.CreateTempSubdirectory ().FullName;
 		Base.isMusic = Base.isAudio = true;
 		Base.HighScore = 0;
-		Base.getAds = false;
+		Base.getAds = Base.Game_Run = false;
 		MapData0.ClearCoin = 30;
 		MapData0.SecToNewCar = 5;
 		MapData0.Touch_Type = false;
