@@ -410,6 +410,9 @@ public class Car_Control : MonoBehaviour {
 	}
 	void BoomEnd()
 	{
+		// A crash during the landing turn leaves this turn's end to the next landing.
+		if (isBoom)
+			return;
 		rb.isKinematic = false;
 		isStop = false;
 		rb.velocity = Vector3.zero;

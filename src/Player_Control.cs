@@ -311,6 +311,9 @@ public class Player_Control : MonoBehaviour {
 	}
 
 	private void BoomEnd () {
+		// A crash during the landing turn leaves this turn's end to the next landing.
+		if (isBoom)
+			return;
 		rb.isKinematic = false;
 		isStop = false;
 		rb.velocity = Vector3.zero;

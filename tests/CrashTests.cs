@@ -64,6 +64,14 @@ public class CrashTests : GameTest {
 		Until (() => !Player ().isStop);
 		Assert.True (Base.Play_Time - Player ().UD_Now < Player ().UD_Time);
 		Assert.Equal (2, Base.Player_HP);
+		// Hit again in its landing turn, it stays stopped until the next landing's turn ends.
+		Player ().setBoom ();
+		Until (() => !Player ().isBoom);
+		Do ("wait 0.5");
+		Player ().setBoom ();
+		Until (() => !Player ().isBoom);
+		Assert.True (Player ().isStop);
+		Until (() => !Player ().isStop, 2);
 	}
 
 	[Fact]
@@ -81,5 +89,13 @@ public class CrashTests : GameTest {
 		Vector3 landed = car.transform.position;
 		Do ("wait 1");
 		Assert.NotEqual (landed.ToString (), car.transform.position.ToString ());
+		// Hit again in its landing turn, it stays stopped until it has landed once more.
+		car.setBoom ();
+		Until (() => !car.isBoom);
+		Do ("wait 0.5");
+		car.setBoom ();
+		Do ("wait 1");
+		Assert.True (car.isStop);
+		Until (() => !car.isStop, 5);
 	}
 }
