@@ -302,7 +302,7 @@ public class GameControl : MonoBehaviour {
 		if (Base.Map_Index == 0) {
 			// Gift 7 is the finish gift and always goes to the birth point on map 0.
 			if(gifyindex == 7){
-				fb = (GameObject)Base.Birth_Point;
+				fb = Base.Birth_Point;
 			}else if(Base.getAds){
 				bindex = 722;
 				fb = (GameObject)Base.FPoint [bindex];
@@ -356,7 +356,7 @@ public class GameControl : MonoBehaviour {
 	}
 
 	void initEnd() {
-		GameObject fb = (GameObject)Base.Birth_Point;
+		GameObject fb = Base.Birth_Point;
 		intiPlayer (0, fb.transform.position.x, fb.transform.position.z);
 		Player_Control pc = Base.Player.GetComponent<Player_Control> ();
         Base.Player_HP = pc.HP;
@@ -473,7 +473,7 @@ public class GameControl : MonoBehaviour {
 		if (result < 0f) {
 			result += 360f;
 		}
-		RectTransform rt = (RectTransform)img_previou.GetComponent<RectTransform> ();
+		RectTransform rt = img_previou.GetComponent<RectTransform> ();
 		rt.eulerAngles = new Vector3(180f,0,result-90);
 	}
 

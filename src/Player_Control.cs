@@ -430,7 +430,7 @@ public class Player_Control : MonoBehaviour {
 				}
 				moveBool = false;
 			} else if (startBool) {
-				GesturesCtrlOnMove (touchStart, (Vector2)Input.mousePosition);
+				GesturesCtrlOnMove (touchStart, Input.mousePosition);
 				getNext_Dir (false);
 			}
 		}
@@ -524,7 +524,7 @@ public class Player_Control : MonoBehaviour {
 
 			if (Input.GetTouch (0).phase == TouchPhase.Ended && startBool) {
 				startBool = false;
-				touchEnd = (Vector2)Input.mousePosition;
+				touchEnd = Input.mousePosition;
 				float dx = touchEnd.x - touchStart.x;
 				if (dx > touch_StartToEnd) {
 					// Left and right swipes step the heading round 1 to 4 and wrap at the ends;
