@@ -368,7 +368,7 @@ public class Car_Control : MonoBehaviour {
 		// shot toward the player with a fixed upward part.
 		Vector3 boomAxis = new Vector3 (imgs.transform.position.x - Base.Player.transform.position.x,  -4, imgs.transform.position.z - Base.Player.transform.position.z);
 		rb.AddForce (-boomAxis *200);
-		imgs.GetComponent<Rigidbody> ().useGravity = true;
+		rb.useGravity = true;
 
 	}
 	public void setFirePackage()
@@ -383,7 +383,7 @@ public class Car_Control : MonoBehaviour {
 		// Backward plus 1.8 up tosses the bomb over the car's rear.
 		Vector3 boomAxis = (-transform.forward + new Vector3(0,1.8f,0));
 		rb.AddForce (boomAxis *300);
-		imgs.GetComponent<Rigidbody> ().useGravity = true;
+		rb.useGravity = true;
 	}
 
 
@@ -425,7 +425,6 @@ public class Car_Control : MonoBehaviour {
 	/// </summary>
 	Vector3 Boom()
 	{
-		Vector3 boomAxis = Vector3.zero;
 		float Bup = Random.Range (2.5f, 3f);
 		float Bx = 0f;
 		float Bz = 0f;
@@ -466,8 +465,7 @@ public class Car_Control : MonoBehaviour {
 			Bx = Random.Range(min,max);
 			break;
 		}
-		boomAxis = new Vector3 (Bx, Bup, Bz);
-		return boomAxis*1200;
+		return new Vector3 (Bx, Bup, Bz)*1200;
 	}
 
 }

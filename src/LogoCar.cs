@@ -40,11 +40,8 @@ public class LogoCar : MonoBehaviour {
 
 	Vector3 Boom()
 	{
-		Vector3 returnValue = Vector3.zero;
-
 		float y = Random.Range(2.5f,3.5f);
 		float x = 0;
-		float z = 0;
 
 		if (!isLeft) {
 			x = 2f;
@@ -52,10 +49,6 @@ public class LogoCar : MonoBehaviour {
 			x = -2f;
 		}
 
-		z = 0f;
-
-		returnValue = new Vector3 (x, y, z);
-
-		return returnValue * 1200;
+		return new Vector3 (x, y, 0) * 1200;
 	}
 }

@@ -379,8 +379,7 @@ public class Player_Control : MonoBehaviour {
 			break;
 		}
 
-		Vector3 force = new Vector3 (side, up, forward);
-		return force * 1200f;
+		return new Vector3 (side, up, forward) * 1200f;
 	}
 
 	/// <summary>
