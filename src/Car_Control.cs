@@ -390,7 +390,7 @@ public class Car_Control : MonoBehaviour {
 	public void OnFloor()
 	{
 		// Resets any spin from the flight before turning to the heading.
-		transform.rotation = Quaternion.Euler(new Vector3 (0f, 0f, 0f));
+		transform.rotation = Quaternion.identity;
 		// myDir 1..4 maps to yaw 0, 90, 180, -90. Any other value starts no turn, so BoomEnd never
 		// runs and the car stays kinematic and stopped.
 		switch (myDir) {

@@ -61,7 +61,7 @@ public class Car_Move : MonoBehaviour {
 			}
 			// Translate runs in local space, so the car always moves along its own forward axis at
 			// cc.speed units per second.
-			carmain.transform.Translate (new Vector3(0,0,1) * Time.deltaTime * cc.speed);
+			carmain.transform.Translate (Vector3.forward * Time.deltaTime * cc.speed);
 		}
 
 	}

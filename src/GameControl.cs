@@ -572,7 +572,7 @@ public class GameControl : MonoBehaviour {
 				// Two-digit codes name their open sides by digit (1 up, 2 right, 3 down, 4 left);
 				// 6 to 9 are three-way junctions.
 				if(map[i][j] > 0){
-					GameObject go = (GameObject)Instantiate (floor, Vector3.zero, Quaternion.Euler (Vector3.zero));
+					GameObject go = (GameObject)Instantiate (floor, Vector3.zero, Quaternion.identity);
 					go.transform.parent = floor_main.transform;
 					// Columns go along +x and rows go along -z, step units apart.
 					go.transform.localPosition = new Vector3 (startX + j * Base.step,0, startY - i * Base.step);

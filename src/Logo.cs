@@ -126,7 +126,7 @@ public class Logo : MonoBehaviour {
 	{
 		// Snaps back to the recorded start, so each loop begins from the same place.
 		Player.transform.position = Player_Position;
-		Player.transform.rotation = Quaternion.Euler (0, 0, 0);
+		Player.transform.rotation = Quaternion.identity;
 		Police2.SetActive (false);
 		Police3.SetActive (false);
 		step = 0;

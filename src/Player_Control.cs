@@ -116,7 +116,7 @@ public class Player_Control : MonoBehaviour {
 					transform.rotation = Quaternion.Euler (new Vector3 (0f, -90f, 0f));
 					break;
 				}
-				transform.Translate (new Vector3 (0f, 0f, 1f) * Time.deltaTime * speed);
+				transform.Translate (Vector3.forward * Time.deltaTime * speed);
 			}
 		}
 
@@ -291,7 +291,7 @@ public class Player_Control : MonoBehaviour {
 
 		// Rotation is reset to upright before the tween so the spin from the crash does not carry
 		// into the turn.
-		transform.rotation = Quaternion.Euler (new Vector3 (0f, 0f, 0f));
+		transform.rotation = Quaternion.identity;
 		next_dir = now_dir;
 
 		switch (now_dir) {
