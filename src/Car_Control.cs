@@ -347,8 +347,8 @@ public class Car_Control : MonoBehaviour {
 
 		// Bearing from the player toward the hand on the ground plane; Atan2(x, z) measures from
 		// +Z toward +X.
-		Vector3 newPos = Hand.transform.position - Base.Player.transform.position;
-		float bearing = (Mathf.Atan2( newPos.x,newPos.z))*Mathf.Rad2Deg;
+		Vector3 toHand = Hand.transform.position - Base.Player.transform.position;
+		float bearing = (Mathf.Atan2( toHand.x,toHand.z))*Mathf.Rad2Deg;
 		float angle = bearing - Hand.transform.rotation.eulerAngles.z;
 		Quaternion rotateTo = Quaternion.AngleAxis (angle,new Vector3 (0, 1, 0));
 
@@ -360,15 +360,15 @@ public class Car_Control : MonoBehaviour {
 		// Restarting fireTime here makes the type 1 cooldown count from the actual shot, not from
 		// the start of the aim turn.
 		fireTime = Base.Play_Time;
-		Vector3 eff = transform.position;
-		eff.y = eff.y + 0.15f;
-		GameObject imgs = Instantiate (fBoom, eff, Quaternion.identity) as GameObject;
-		Rigidbody rb = imgs.GetComponent<Rigidbody> ();
+		Vector3 firePos = transform.position;
+		firePos.y = firePos.y + 0.15f;
+		GameObject shot = Instantiate (fBoom, firePos, Quaternion.identity) as GameObject;
+		Rigidbody shotBody = shot.GetComponent<Rigidbody> ();
 		// The vector points from the player to the shot with y fixed at -4; negated it throws the
 		// shot toward the player with a fixed upward part.
-		Vector3 boomAxis = new Vector3 (imgs.transform.position.x - Base.Player.transform.position.x,  -4, imgs.transform.position.z - Base.Player.transform.position.z);
-		rb.AddForce (-boomAxis *200);
-		rb.useGravity = true;
+		Vector3 boomAxis = new Vector3 (shot.transform.position.x - Base.Player.transform.position.x,  -4, shot.transform.position.z - Base.Player.transform.position.z);
+		shotBody.AddForce (-boomAxis *200);
+		shotBody.useGravity = true;
 
 	}
 	public void setFirePackage()
@@ -376,14 +376,14 @@ public class Car_Control : MonoBehaviour {
 		if (isFire == true ||isBoom == true )
 			return;
 		fireTime = Base.Play_Time;
-		Vector3 eff = transform.position;
-		eff.y = eff.y + 0.3f;
-		GameObject imgs = Instantiate (fBoom, eff, Quaternion.identity) as GameObject;
-		Rigidbody rb = imgs.GetComponent<Rigidbody> ();
+		Vector3 firePos = transform.position;
+		firePos.y = firePos.y + 0.3f;
+		GameObject shot = Instantiate (fBoom, firePos, Quaternion.identity) as GameObject;
+		Rigidbody shotBody = shot.GetComponent<Rigidbody> ();
 		// Backward plus 1.8 up tosses the bomb over the car's rear.
 		Vector3 boomAxis = (-transform.forward + new Vector3(0,1.8f,0));
-		rb.AddForce (boomAxis *300);
-		rb.useGravity = true;
+		shotBody.AddForce (boomAxis *300);
+		shotBody.useGravity = true;
 	}
 
 

@@ -195,9 +195,9 @@ public class Logo : MonoBehaviour {
 		mainAudio.Stop ();
 		// Plays the click sound on this object's AudioSource only when sound is on; music has
 		// already been stopped.
-		AudioSource ears = GetComponent<AudioSource> ();
+		AudioSource clickAudio = GetComponent<AudioSource> ();
 		if (Base.isAudio) {
-			ears.Play ();
+			clickAudio.Play ();
 		}
 		StartCoroutine (loadScene ("MapTest"));
 	}
