@@ -21,7 +21,7 @@ public class Car_Control : MonoBehaviour {
 	public bool isBoom;
 	private int rotateTime = 3;
 	private int rotateNow;
-	private Vector3 getNextFpoint = Vector3.zero;
+	private Vector3 landingPos = Vector3.zero;
 	public GameObject Hand;
 	public GameObject fBoom;
 	public bool isFire;
@@ -123,8 +123,8 @@ public class Car_Control : MonoBehaviour {
 			}
 		}
 		if (getPoint == true) {
-			newPos.x = getNextFpoint.x;
-			newPos.z = getNextFpoint.z;
+			newPos.x = landingPos.x;
+			newPos.z = landingPos.z;
 		}
 		// OnFloor runs only after the 0.25 s move, so the heading turn starts from the landed
 		// spot.
@@ -132,7 +132,7 @@ public class Car_Control : MonoBehaviour {
 	}
 	/// <summary>
 	/// Looks up the tile object named "z:x" at the given offset and accepts it only when its FPoint
-	/// mapData is 1, storing its position in getNextFpoint. A tile without an FPoint component
+	/// mapData is 1, storing its position in landingPos. A tile without an FPoint component
 	/// would throw here.
 	/// </summary>
 	bool getNextFPoint(int type,int n1,int n2)
@@ -303,7 +303,7 @@ public class Car_Control : MonoBehaviour {
 		if (fpoint != null) {
 			FPoint fp = fpoint.GetComponent<FPoint> ();
 			if (fp.mapData == 1) {
-				getNextFpoint = fpoint.transform.position;
+				landingPos = fpoint.transform.position;
 				getPoint = true;
 			}
 

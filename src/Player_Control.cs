@@ -26,7 +26,7 @@ public class Player_Control : MonoBehaviour {
 	public float next_dir_time = 0.2f;
 	private int rotateTime = 3;
 	public int UD_Time = 10;
-	private Vector3 getNextFpoint = Vector3.zero;
+	private Vector3 landingPos = Vector3.zero;
 	private float touch_StartToEnd = 120f;
 	private Vector2 gesturesDir = Vector2.zero;
 
@@ -232,8 +232,8 @@ public class Player_Control : MonoBehaviour {
 		}
 
 		if (found) {
-			pos.x = getNextFpoint.x;
-			pos.z = getNextFpoint.z;
+			pos.x = landingPos.x;
+			pos.z = landingPos.z;
 		}
 
 		isBoom = false;
@@ -255,7 +255,7 @@ public class Player_Control : MonoBehaviour {
 			FPoint fpoint = point.GetComponent<FPoint> ();
 			// Only tiles with mapData 1 count as free to land on.
 			if (fpoint.mapData == 1) {
-				getNextFpoint = point.transform.position;
+				landingPos = point.transform.position;
 				found = true;
 			}
 		}
