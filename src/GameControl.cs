@@ -190,7 +190,7 @@ public class GameControl : MonoBehaviour {
 		if (Base.isGetGift) {
 			showScore();
 			Base.isGetGift = false;
-			intiCoin();
+			initCoin();
 			initCar ();
 		}
 		if (Base.isGetNewCar) {
@@ -202,7 +202,7 @@ public class GameControl : MonoBehaviour {
 			float newz = Base.Player.transform.position.z;
 			Player_Control pc = Base.Player.GetComponent<Player_Control>();
 			pc.setDestory ();
-			intiPlayer(Base.GetNewCar,newx,newz);
+			initPlayer(Base.GetNewCar,newx,newz);
 		}
 		if (show_previou) {
 			showCoin();
@@ -259,7 +259,7 @@ public class GameControl : MonoBehaviour {
 		img_previou.SetActive (false);
 	}
 
-	void intiPlayer(int CarIndex,float x,float z){
+	void initPlayer(int CarIndex,float x,float z){
 		GameObject go = (GameObject)Instantiate (Player[CarIndex], new Vector3(x,Base.CarHight,z), Quaternion.identity);
 		Player_Control pc = go.GetComponent<Player_Control> ();
 		pc.now_dir = Base.Player_Dir;
@@ -293,7 +293,7 @@ public class GameControl : MonoBehaviour {
 		Instantiate (CarStartEff, new Vector3(fb.transform.position.x,Base.CarHight,fb.transform.position.z), Quaternion.identity);
 	}
 
-	void intiGift(int gifyindex){
+	void initGift(int giftIndex){
 		if (Gifts.Length < 1) {
 			return;
 		}
@@ -301,7 +301,7 @@ public class GameControl : MonoBehaviour {
 		GameObject fb;
 		if (Base.Map_Index == 0) {
 			// Gift 7 is the finish gift and always goes to the birth point on map 0.
-			if(gifyindex == 7){
+			if(giftIndex == 7){
 				fb = Base.Birth_Point;
 			}else if(Base.getAds){
 				bindex = 722;
@@ -313,10 +313,10 @@ public class GameControl : MonoBehaviour {
 			fb = (GameObject)Base.FPoint [bindex];
 		}
 		
-		Instantiate (Gifts[gifyindex], new Vector3(fb.transform.position.x,Base.CarHight,fb.transform.position.z), Quaternion.identity);
+		Instantiate (Gifts[giftIndex], new Vector3(fb.transform.position.x,Base.CarHight,fb.transform.position.z), Quaternion.identity);
 	}
 
-	void intiCoin() {
+	void initCoin() {
 		int cindex = Random.Range (0, Coins.Length);
 		int bindex = Random.Range (0, Base.FPoint.Count);
 		// On map 0 the first two coins go to fixed FPoint entries; Coin_Count goes up after the
@@ -338,7 +338,7 @@ public class GameControl : MonoBehaviour {
 		// Once ClearCoin coins have been collected, the finish gift appears and the coin
 		// multiplier doubles.
 		if ((Coin_Count) == Base.ClearCoin + 1) {
-			intiGift(7);
+			initGift(7);
 			img_finish.SetActive(true);
 			Base.CoinScore *= 2;
 			txtCoinScore.text = "x" + Base.CoinScore;
@@ -357,7 +357,7 @@ public class GameControl : MonoBehaviour {
 
 	void initEnd() {
 		GameObject fb = Base.Birth_Point;
-		intiPlayer (0, fb.transform.position.x, fb.transform.position.z);
+		initPlayer (0, fb.transform.position.x, fb.transform.position.z);
 		Player_Control pc = Base.Player.GetComponent<Player_Control> ();
         Base.Player_HP = pc.HP;
 
@@ -366,7 +366,7 @@ public class GameControl : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Resets counters for a new round; Coin_Count must be 0 before intiCoin so the fixed spawn
+	/// Resets counters for a new round; Coin_Count must be 0 before initCoin so the fixed spawn
 	/// points of map 0 apply.
 	/// </summary>
 	void onGo(){
@@ -381,15 +381,15 @@ public class GameControl : MonoBehaviour {
 		
 		showHP ();
 		initCar ();
-		intiCoin ();
+		initCoin ();
 		if (Base.getAds) {
 			// A completed rewarded ad grants one extra random gift from indices 2 to 6, used up
 			// once.
-			intiGift(Random.Range(2,7));
+			initGift(Random.Range(2,7));
 			Base.getAds = false;
 		}
-		intiGift (0);
-		intiGift (1);
+		initGift (0);
+		initGift (1);
 		showScore ();
 		
 		showA = false;
