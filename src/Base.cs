@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class Base
 {
-	public static float CametaFOV = 73f;
+	public static float CameraFOV = 73f;
     public static bool getAds = false;
 	public static Camera Camera_main;
 	public static ArrayList FPoint;
@@ -47,7 +47,7 @@ public class Base
 	public static bool Touch_Type;
 	public static int[][] map;
 
-	public static float CarHight = -0.2f;
+	public static float CarHeight = -0.2f;
 
 	public static float startX = -4f;
 	public static float startY = 4f;

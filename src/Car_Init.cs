@@ -30,7 +30,7 @@ public class Car_Init : MonoBehaviour {
 		if (!Base.Game_Run)
 			return;
 		int index = Random.Range(0,Cars.Length);
-		GameObject car = Instantiate(Cars[index], new Vector3(transform.position.x, Base.CarHight, transform.position.z), Quaternion.identity) as GameObject;
+		GameObject car = Instantiate(Cars[index], new Vector3(transform.position.x, Base.CarHeight, transform.position.z), Quaternion.identity) as GameObject;
 		Car_Control ctl = car.GetComponent<Car_Control>();
 		ctl.myDir = Random.Range(1,5);
 	}

@@ -201,7 +201,7 @@ public class GameControl : MonoBehaviour {
 			float newx = Base.Player.transform.position.x;
 			float newz = Base.Player.transform.position.z;
 			Player_Control pc = Base.Player.GetComponent<Player_Control>();
-			pc.setDestory ();
+			pc.setDestroy ();
 			initPlayer(Base.GetNewCar,newx,newz);
 		}
 		if (show_previou) {
@@ -260,7 +260,7 @@ public class GameControl : MonoBehaviour {
 	}
 
 	void initPlayer(int CarIndex,float x,float z){
-		GameObject go = (GameObject)Instantiate (Player[CarIndex], new Vector3(x,Base.CarHight,z), Quaternion.identity);
+		GameObject go = (GameObject)Instantiate (Player[CarIndex], new Vector3(x,Base.CarHeight,z), Quaternion.identity);
 		Player_Control pc = go.GetComponent<Player_Control> ();
 		pc.now_dir = Base.Player_Dir;
 		pc.next_dir = pc.now_dir;
@@ -290,7 +290,7 @@ public class GameControl : MonoBehaviour {
 			}
 		}
 		GameObject fb = (GameObject)Base.FPoint [bindex];
-		Instantiate (CarStartEff, new Vector3(fb.transform.position.x,Base.CarHight,fb.transform.position.z), Quaternion.identity);
+		Instantiate (CarStartEff, new Vector3(fb.transform.position.x,Base.CarHeight,fb.transform.position.z), Quaternion.identity);
 	}
 
 	void initGift(int giftIndex){
@@ -313,7 +313,7 @@ public class GameControl : MonoBehaviour {
 			fb = (GameObject)Base.FPoint [bindex];
 		}
 		
-		Instantiate (Gifts[giftIndex], new Vector3(fb.transform.position.x,Base.CarHight,fb.transform.position.z), Quaternion.identity);
+		Instantiate (Gifts[giftIndex], new Vector3(fb.transform.position.x,Base.CarHeight,fb.transform.position.z), Quaternion.identity);
 	}
 
 	void initCoin() {
@@ -331,7 +331,7 @@ public class GameControl : MonoBehaviour {
 		Coin_Count ++;
 
 		GameObject fb = (GameObject)Base.FPoint [bindex];
-		GameObject co = (GameObject)Instantiate (Coins [cindex], new Vector3 (fb.transform.position.x, Base.CarHight, fb.transform.position.z), Quaternion.identity);
+		GameObject co = (GameObject)Instantiate (Coins [cindex], new Vector3 (fb.transform.position.x, Base.CarHeight, fb.transform.position.z), Quaternion.identity);
 		Base.Coin = co;
 		show_previou = true;
 		show_previou_S = Base.Play_Time;
@@ -347,7 +347,7 @@ public class GameControl : MonoBehaviour {
 
 	IEnumerator init(){
 		yield return new WaitForSeconds(0.5f);
-		Base.Camera_main.DOFieldOfView (Base.CametaFOV, 0.8f).OnComplete(initCamera);
+		Base.Camera_main.DOFieldOfView (Base.CameraFOV, 0.8f).OnComplete(initCamera);
 	}
 
 	void initCamera() {

@@ -9,7 +9,7 @@ public class Gift_Control : MonoBehaviour {
 	public int Score = 1;
 	public int Gift_Index;
 
-	public void setDestory () {
+	public void setDestroy () {
 		Destroy (gameObject);
 	}
 }

@@ -159,7 +159,7 @@ public class Player_Control : MonoBehaviour {
 			Base.SecToNewCar_Now = Base.SecToNewCar;
 			Gift_Control gift = ctl.gameObject.GetComponent<Gift_Control> ();
 			Base.Score += gift.Score;
-			gift.setDestory ();
+			gift.setDestroy ();
 			Base.isGetGift = true;
 			AudioSource audioSource = GetComponent<AudioSource> ();
 			audioSource.clip = AudioClip_getItem;
@@ -169,7 +169,7 @@ public class Player_Control : MonoBehaviour {
 
 		if (tag == "gift_car") {
 			Gift_Control giftCar = ctl.gameObject.GetComponent<Gift_Control> ();
-			giftCar.setDestory ();
+			giftCar.setDestroy ();
 			Base.isGetNewCar = true;
 			Base.GetNewCar = giftCar.Gift_Index;
 		}
@@ -407,7 +407,7 @@ public class Player_Control : MonoBehaviour {
 		}
 	}
 
-	public void setDestory () {
+	public void setDestroy () {
 		Destroy (gameObject);
 	}
 

@@ -18,7 +18,7 @@ public class Test : MonoBehaviour {
 	public float Angle = 45f;
 	public float Gravity = -10f;
 
-	Vector3 GritySpeed = Vector3.zero;
+	Vector3 GravitySpeed = Vector3.zero;
 
 	// Use this for initialization
 	void Start () {
@@ -43,12 +43,12 @@ public class Test : MonoBehaviour {
 	void FixedUpdate()
 	{
 		// Gravity speed grows with time flown: v.y = Gravity * t, added to the fixed launch speed.
-		GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
-		transform.position += (MoveSpeed + GritySpeed) * Time.fixedDeltaTime;
+		GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+		transform.position += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
 		// The nose follows the flight path angle, atan(vy / vx). MoveSpeed.x must not be zero,
 		// which holds while Angle is not ±90.
-		currentAngle.z = Mathf.Atan((MoveSpeed.y + GritySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
+		currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
 
 		transform.eulerAngles = currentAngle;
 	}
