@@ -74,11 +74,11 @@ public class Test : MonoBehaviour {
 				move = false;
 			}
 			
-			Vector3 dd = Vector3.forward;
-			dd.y += 2;
+			Vector3 moveDir = Vector3.forward;
+			moveDir.y += 2;
 			// The step never passes the remaining distance, so the object cannot overshoot the
 			// target.
-			transform.Translate (dd  * Mathf.Min (speed * Time.deltaTime, currentDist));
+			transform.Translate (moveDir  * Mathf.Min (speed * Time.deltaTime, currentDist));
 
 			yield return null;
 		}
